@@ -1,5 +1,5 @@
 /*
- * Makes a hediff from the "Slowed" def at severity 1 and adds it to the health of a local pawn.
+ * Makes a hediff from the "Slowed" def at severity 1 and adds it to the health of the given pawn.
  */
 using Verse;
 using RimWorld;
@@ -7,9 +7,8 @@ namespace RimKyn.Kyndred
 {
     public class HediffUtil
     {
-        public void ApplyHediff()
+        public void ApplyHediff(Pawn pawn)
         {
-            Pawn pawn = null;
             HediffDef def = DefDatabase<HediffDef>.GetNamed("Slowed");
             Hediff hediff = HediffMaker.MakeHediff(def, pawn);
             hediff.Severity = 1f;

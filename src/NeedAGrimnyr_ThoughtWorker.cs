@@ -1,8 +1,9 @@
 /*
  * Gives pawns that carry the RimKyn_Traits_Base hediff a mood stage when no living colonist in the
  * world pawn list carries the Grimnyr hediff. The override returns inactive when the thought is
- * nullified and otherwise returns the pain thought's state.
+ * nullified and otherwise returns the state that CurrentThoughtState gives.
  */
+using System.Linq;
 using Verse;
 using RimWorld;
 
@@ -30,7 +31,7 @@ public class NeedAGrimnyr_ThoughtWorker : ThoughtWorker
     {
         if (ThoughtUtility.ThoughtNullified(p, def))
             return ThoughtState.Inactive;
-        return ThoughtWorker_Pain.CurrentThoughtState(p);
+        return CurrentThoughtState(p);
     }
 
 }

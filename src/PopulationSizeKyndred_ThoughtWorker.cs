@@ -1,7 +1,7 @@
 /*
  * Picks a mood stage from the number of free colonists on a pawn's home map, but only for pawns
  * carrying the RimKyn_Traits_Base hediff. The worker override returns inactive when the thought is
- * nullified and otherwise returns the pain thought's state.
+ * nullified and otherwise returns the state that CurrentThoughtState gives.
  */
 using Verse;
 using RimWorld;
@@ -36,7 +36,7 @@ public class PopulationSizeKyndred_ThoughtWorker : ThoughtWorker{
     protected override ThoughtState CurrentStateInternal(Pawn p){
         if (ThoughtUtility.ThoughtNullified(p, def))
             return ThoughtState.Inactive;
-        return ThoughtWorker_Pain.CurrentThoughtState(p);
+        return CurrentThoughtState(p);
     }
     
 }
