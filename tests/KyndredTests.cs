@@ -88,7 +88,8 @@ public class KyndredTests
     public void PopulationSizeStages()
     {
         Pawn kyndred = Colonist(home, "RimKyn_Traits_Base");
-        foreach ((int size, string state) in new[] { (1, "stage 0"), (2, "inactive"), (5, "stage 1"), (10, "stage 2"), (20, "stage 3") })
+        foreach ((int size, string state) in new[] { (1, "stage 0"), (2, "inactive"), (4, "inactive"), (5, "stage 1"), (9, "stage 1"),
+            (10, "stage 2"), (19, "stage 2"), (20, "stage 3") })
         {
             while (home.mapPawns.AllPawns.Count < size)
                 Colonist(home);
