@@ -1,6 +1,6 @@
 /*
- * Gives pawns that carry the RimKyn_Traits_Base hediff a mood stage when no living colonist in the
- * world pawn list carries the Grimnyr hediff. The override returns inactive when the thought is
+ * Gives pawns that carry the RimKyn_Traits_Base hediff a mood stage when no living colonist on their
+ * map or in the world pawn list carries the Grimnyr hediff. The override returns inactive when the thought is
  * nullified and otherwise returns the state that CurrentThoughtState gives.
  */
 using System.Linq;
@@ -20,7 +20,7 @@ public class NeedAGrimnyr_ThoughtWorker : ThoughtWorker
             return ThoughtState.Inactive;
         // check if kyndred has grimyr on colony
         int kyndredGrimyrCount = 0;
-        kyndredGrimyrCount = Find.WorldPawns.AllPawnsAlive.Count(p => p.IsColonist && p.health.hediffSet.GetFirstHediffOfDef(RKDefOf.RimKyn_Traits_Grimnyr) != null);
+        kyndredGrimyrCount = Find.WorldPawns.AllPawnsAlive.Union(pawn.Map?.mapPawns.AllPawns ?? new()).Count(p => p.IsColonist && p.health.hediffSet.GetFirstHediffOfDef(RKDefOf.RimKyn_Traits_Grimnyr) != null);
         // A count of zero yields stage 1, and stage 0 is never returned here.
         if (kyndredGrimyrCount < 1)
             return ThoughtState.ActiveAtStage(1);

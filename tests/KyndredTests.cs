@@ -28,8 +28,7 @@ public class KyndredTests
         Pawn pawn = new() { IsColonist = true, Map = map };
         if (hediff != null)
             pawn.health.AddHediff(HediffMaker.MakeHediff(DefDatabase<HediffDef>.GetNamed(hediff), pawn), null, null, null);
-        map?.mapPawns.AllPawns.Add(pawn);
-        Find.WorldPawns.AllPawnsAlive.Add(pawn);
+        (map?.mapPawns.AllPawns ?? Find.WorldPawns.AllPawnsAlive).Add(pawn);
         return pawn;
     }
 
@@ -41,7 +40,7 @@ public class KyndredTests
         Pawn pawn = Colonist(home), away = Colonist(new Map()), lost = Colonist(null);
         Colonist(home);
         Find.WorldPawns.AllPawnsAlive.Add(new Pawn());
-        Assert.Equal(new[] { 2, 0, 0, 0, 4, 0 }, new[] { GetColonySizeOnMap(pawn), GetColonySizeOnMap(away), GetColonySizeOnMap(lost),
+        Assert.Equal(new[] { 2, 0, 0, 0, 1, 0 }, new[] { GetColonySizeOnMap(pawn), GetColonySizeOnMap(away), GetColonySizeOnMap(lost),
             GetColonySizeOnMap(null), GetColonySizeOnAnyMap(away), GetColonySizeOnAnyMap(lost) });
     }
 
@@ -80,8 +79,10 @@ public class KyndredTests
         Pawn kyndred = Colonist(home, "RimKyn_Traits_Base");
         Assert.Equal("stage 1", State(RKDefOf.RimKyn_NeedAGrimnyr, kyndred));
         Assert.Equal("inactive", State(RKDefOf.RimKyn_NeedAGrimnyr, Colonist(home)));
-        Colonist(null, "RimKyn_Traits_Grimnyr");
+        Colonist(home, "RimKyn_Traits_Grimnyr");
         Assert.Equal("inactive", State(RKDefOf.RimKyn_NeedAGrimnyr, kyndred));
+        Colonist(null, "RimKyn_Traits_Grimnyr");
+        Assert.Equal("inactive", State(RKDefOf.RimKyn_NeedAGrimnyr, Colonist(null, "RimKyn_Traits_Base")));
     }
 
     [Fact]

@@ -11,7 +11,7 @@ using RimWorld;
 
 namespace Verse;
 
-public class Def { public string defName, label; }
+public class Def { public string defName; }
 
 public static class DefDatabase<T> where T : Def
 {
