@@ -19,8 +19,7 @@ public class NeedAGrimnyr_ThoughtWorker : ThoughtWorker
         if (hediff == null)
             return ThoughtState.Inactive;
         // check if kyndred has grimyr on colony
-        int kyndredGrimyrCount = 0;
-        kyndredGrimyrCount = Find.WorldPawns.AllPawnsAlive.Union(pawn.Map?.mapPawns.AllPawns ?? new()).Count(p => p.IsColonist && p.health.hediffSet.GetFirstHediffOfDef(RKDefOf.RimKyn_Traits_Grimnyr) != null);
+        int kyndredGrimyrCount = Find.WorldPawns.AllPawnsAlive.Union(pawn.Map?.mapPawns.AllPawns ?? new()).Count(p => p.IsColonist && p.health.hediffSet.GetFirstHediffOfDef(RKDefOf.RimKyn_Traits_Grimnyr) != null);
         // A count of zero yields stage 1, and stage 0 is never returned here.
         if (kyndredGrimyrCount < 1)
             return ThoughtState.ActiveAtStage(1);
