@@ -18,10 +18,10 @@ public class NeedAGrimnyr_ThoughtWorker : ThoughtWorker
         // proceed if hediff found
         if (hediff == null)
             return ThoughtState.Inactive;
-        // check if kyndred has grimyr on colony
-        int kyndredGrimyrCount = Find.WorldPawns.AllPawnsAlive.Union(pawn.Map?.mapPawns.AllPawns ?? new()).Count(p => p.IsColonist && p.health.hediffSet.GetFirstHediffOfDef(RKDefOf.RimKyn_Traits_Grimnyr) != null);
+        // check if kyndred has grimnyr on colony
+        int kyndredGrimnyrCount = Find.WorldPawns.AllPawnsAlive.Union(pawn.Map?.mapPawns.AllPawns ?? new()).Count(p => p.IsColonist && p.health.hediffSet.GetFirstHediffOfDef(RKDefOf.RimKyn_Traits_Grimnyr) != null);
         // A count of zero yields stage 1, and stage 0 is never returned here.
-        if (kyndredGrimyrCount < 1)
+        if (kyndredGrimnyrCount < 1)
             return ThoughtState.ActiveAtStage(1);
         return ThoughtState.Inactive;
     }
